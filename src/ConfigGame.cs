@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using Jboy;
+
+/// <summary>
+/// Game-wide settings read from the JSON "Config" object.
+/// </summary>
+public class ConfigGame
+{
+	public float throwTime;
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class FrameworkController : MonoBehaviour {
+	public static FrameworkController instance;
+	[HideInInspector]
+	public FlowContext flowContext;
+	public float globalFadeTime = 0.3f;
+	public bool debugBuild = true;
+
+	private void Awake() {
+		instance = this;
+	}
+	public void StartFlow() {
+		flowContext = TransformUtil.GetComponent<FlowContext>("FlowContext");
+		flowContext.SetState(FlowContext.stateMain);
+		User.instance.LoadData();
+	}
+
+	private void Update() {
+		if(Input.GetKeyDown(KeyCode.Alpha1)) {
+			User.instance.ChangeLanguage("en");
+		}
+		if(Input.GetKeyDown(KeyCode.Alpha2)) {
+			User.instance.ChangeLanguage("es");
+		}
+	}
+}
