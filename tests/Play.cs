@@ -32,6 +32,14 @@ public sealed class Play : IDisposable
 		return output.ToString().Substring(from);
 	}
 
+	/// <summary>Clicks each button in turn, giving each a second to act; returns what a player sees then.</summary>
+	public string Click(params string[] buttons)
+	{
+		foreach (string button in buttons)
+			Run("click " + button, "wait 1");
+		return Run("look");
+	}
+
 	/// <summary>From the start to the title screen.</summary>
 	public string ToTitle()
 	{
@@ -46,5 +54,54 @@ public sealed class Play : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+	}
+}
+
+/// <summary>Plays a level as a player would, reading where the objects fall.</summary>
+public static class Player
+{
+	/// <summary>Screen pixel x of a world x for the main camera.</summary>
+	public static int ScreenX(float x)
+	{
+		return (int)Camera.main.WorldToScreenPoint(new Vector3(x, 0f)).x;
+	}
+
+	/// <summary>
+	/// Stands under the lowest falling bag (or hazard, with hazards), away from the other kind; with
+	/// carry bags goes to the unload area and taps until they are piled. Stops after the seconds, or
+	/// when until() holds.
+	/// </summary>
+	public static void Steer(Play play, float seconds, int carry, Func<bool> until, bool hazards = false)
+	{
+		play.Run("press " + ScreenX(0f) + " 200");
+		for (int frame = 0; frame < seconds * 30 && Engine.running && !until(); frame++)
+		{
+			Penguin penguin = Gameplay.instance.penguin;
+			if (penguin.GetBagCount() >= carry || (penguin.inUnloadArea && penguin.HasBags()))
+			{
+				play.Run("drag 20 200", "release", "press 20 200");
+				continue;
+			}
+			float target = penguin.transform.position.x;
+			float lowest = float.MaxValue;
+			ThrowObject[] thrown = UnityEngine.Object.FindObjectsOfType<ThrowObject>();
+			foreach (ThrowObject one in thrown)
+			{
+				Vector3 at = one.transform.position;
+				if ((one.kind != ThrowObject.Kind.BeanBag) == hazards && at.y < lowest && at.y > -2.9f)
+				{
+					lowest = at.y;
+					target = at.x;
+				}
+			}
+			foreach (ThrowObject one in thrown)
+			{
+				Vector3 at = one.transform.position;
+				if ((one.kind != ThrowObject.Kind.BeanBag) != hazards && at.y < 2f && Math.Abs(at.x - target) < 2f)
+					target = at.x > 0f ? at.x - 3f : at.x + 3f;
+			}
+			play.Run("drag " + ScreenX(target) + " 200");
+		}
+		play.Run("release");
 	}
 }

@@ -124,10 +124,10 @@ public static class GameScene {
 		for (int i = 1; i <= 5; i++) {
 			ButtonController button = SceneParts.Button("IconLevel" + i, map, "StateMap", "OnButtonLevel", "close", null);
 			button.id = "level" + i;
-			SceneParts.Label("Number", button.transform, null).text = "" + i;
+			SceneParts.Label(button.name + "Number", button.transform, null).text = "" + i;
 			LevelController level = button.gameObject.AddComponent<LevelController>();
 			level.icon = button.gameObject.AddComponent<UI2DSprite>();
-			level.lockIcon = SceneParts.Image("Lock", button.transform, "lock");
+			level.lockIcon = SceneParts.Image(button.name + "Lock", button.transform, "lock");
 			level.iconLocked = new Sprite("levelLocked");
 			level.iconActive = new Sprite("levelActive");
 			level.iconWon = new Sprite("levelOpen");
@@ -136,7 +136,7 @@ public static class GameScene {
 			level.starsController.empty = new Sprite[3];
 			level.starsController.full = new Sprite[3];
 			for (int s = 0; s < 3; s++) {
-				level.starsController.stars[s] = SceneParts.Image("Star" + (s + 1), level.starsController.transform, "starEmpty");
+				level.starsController.stars[s] = SceneParts.Image(button.name + "Star" + (s + 1), level.starsController.transform, "starEmpty");
 				level.starsController.empty[s] = new Sprite("starEmpty");
 				level.starsController.full[s] = new Sprite("starFull");
 			}
@@ -184,8 +184,8 @@ public static class GameScene {
 		stars.stars = new StarController[3];
 		for (int i = 0; i < 3; i++) {
 			StarController star = SceneParts.Add("ResultStar" + (i + 1), starsContainer.transform).AddComponent<StarController>();
-			star.icon = SceneParts.Image("Icon", star.transform, "starEmpty");
-			star.effect = SceneParts.Image("Effect", star.transform, "starEffect");
+			star.icon = SceneParts.Image(star.name + "Icon", star.transform, "starEmpty");
+			star.effect = SceneParts.Image(star.name + "Effect", star.transform, "starEffect");
 			star.spriteFull = new Sprite("starFull");
 			star.spriteComplete = new Sprite("starEmpty");
 			star.alphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));

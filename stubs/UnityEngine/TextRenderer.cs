@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's renderer: text. Look() tells what a player would see now: the
-// visible UI panels, the texts of the labels on them, the buttons that can be clicked, the world's
+// visible UI panels, the texts of the labels and the images on them, the buttons that can be clicked, the world's
 // sprites with their positions, the playing particle systems and the sounds that are playing.
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +23,11 @@ namespace UnityEngine
 			{
 				if (label.alpha > 0f && Visible(label.transform) && label.text != "")
 					text.AppendLine("  " + label.name + ": " + label.text);
+			}
+			foreach (UI2DSprite image in Engine.Find<UI2DSprite>(false))
+			{
+				if (image.sprite2D != null && image.alpha > 0f && Visible(image.transform))
+					text.AppendLine("  image " + image.name + ": " + image.sprite2D.name);
 			}
 			List<string> buttons = new List<string>();
 			foreach (GameObject go in Clickable())

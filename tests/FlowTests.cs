@@ -1,0 +1,165 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The screens around the game: jobs 2 to 6 and 13 to 17.</summary>
+public class FlowTests
+{
+	[Fact]
+	public void AboutOpensAndGoesBackByButtonOrEscape()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			Assert.Contains("AboutText: A small arcade game.", play.Click("ButtonInfo"));
+			Assert.Contains("panels: ScreenMain\n", play.Click("ButtonAboutBack"));
+			play.Click("ButtonInfo");
+			Assert.Contains("panels: ScreenMain\n", play.Run("key Escape", "wait 1", "look"));
+		}
+	}
+
+	[Fact]
+	public void HelpFromTitleReturnsToTitle()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			Assert.Contains("PopupHelp", play.Click("ButtonHelp"));
+			Assert.Contains("panels: ScreenMain\n", play.Click("ButtonHelpBack"));
+			Assert.Contains("[analytics] navigation_action player_id=, button_pressed=Help, from_location=TitleScreen", play.Output);
+			Assert.Contains("[analytics] page_view player_id=, location=NUFHelpScreen", play.Output);
+		}
+	}
+
+	[Fact]
+	public void OptionsSwitchVolumesAndLanguageAndSaveOnClose()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			play.Click("ButtonOptions", "OptionMusicButton", "OptionSoundButton");
+			string look = play.Click("OptionLanguageButton");
+			Assert.Contains("sound: Music_GameTheme volume 0.00", look);
+			Assert.Contains("image OptionMusicButton: OptionMusicButtonOff", look);
+			Assert.Contains("MainTitle: ¡Atrapa las bolsas!", look);
+			Assert.Contains("image Logo: logo_es", look);
+			Assert.Contains("[analytics] game_action player_id=, context=OptionsScreen, action=LanguangeChanged, type=africa, message=Language=en", play.Output);
+			Assert.DoesNotContain("language\tes", File.ReadAllText(play.prefs));
+			play.Click("ButtonOptionsBack");
+			Assert.Contains("language\tes", File.ReadAllText(play.prefs));
+			Assert.Contains("music\t0", File.ReadAllText(play.prefs));
+			Assert.Contains("sound\t0", File.ReadAllText(play.prefs));
+			play.Click("ButtonOptions", "OptionMusicButton", "OptionSoundButton");
+			look = play.Run("click OptionLanguageButton", "wait 0.4", "look");
+			Assert.Contains("sound: Music_GameTheme volume 1.00", look);
+			Assert.Contains("sound: btn_toggle volume 0.75", look);
+			Assert.Contains("MainTitle: Catch the bags!", look);
+		}
+	}
+
+	[Fact]
+	public void EditTintsThePenguinAndGoesToMapForANewPlayerOrBackToTitle()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			string look = play.Click("ButtonPlay", "Color_red");
+			Assert.Contains("EditStarAmountLabel: 0", look);
+			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), User.instance.penguinColor);
+			Assert.Contains("panels: ScreenMap", play.Click("ButtonEditBack"));
+			Assert.Contains("penguinColor\tred", File.ReadAllText(play.prefs));
+			Assert.Contains("[analytics] game_action player_id=, context=EditScreen, action=ChangeColor, type=africa, message=RGBA(0.800, 0.100, 0.100, 1.000)&type=africa, player_count=0, level=1", play.Output);
+			play.Click("ButtonMapBack", "ButtonCreate");
+			Assert.Contains("panels: ScreenMain", play.Click("ButtonEditBack"));
+			play.Click("ButtonPlay", "IconLevel1", "ButtonHelpBack");
+			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Gameplay.instance.penguin.rendererSpriteTint.color);
+			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Object.FindObjectOfType<PenguinLife>().tint.color);
+		}
+	}
+
+	[Fact]
+	public void MapStartsUnlockedLevelsOnlyAndGoesBack()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			string map = play.Click("ButtonPlay", "ButtonEditBack");
+			Assert.Contains("image IconLevel1: levelOpen", map);
+			Assert.DoesNotContain("image IconLevel1Lock", map);
+			Assert.Contains("image IconLevel2Lock: lock", map);
+			Assert.Contains("sound: btn_close", play.Run("click IconLevel2", "wait 0.4", "look"));
+			Assert.Contains("[log] level locked", play.Output);
+			Assert.Contains("panels: ScreenMap", play.Run("wait 1", "look"));
+			Assert.Contains("panels: ScreenMain", play.Click("ButtonMapBack"));
+			play.Click("ButtonPlay");
+			Assert.Contains("panels: ScreenMain", play.Run("key Escape", "wait 1", "look"));
+			Assert.Contains("sound: btn_play", play.Run("click ButtonPlay", "wait 1", "click IconLevel1", "wait 0.4", "look"));
+			Assert.Contains("ScreenGameplay", play.Run("wait 1", "look"));
+		}
+	}
+
+	[Fact]
+	public void ProgressSurvivesARestartAndRResetsIt()
+	{
+		string prefs;
+		using (Play play = new Play())
+		{
+			prefs = play.prefs;
+			play.ToTitle();
+			play.Click("ButtonPlay", "Color_green", "ButtonEditBack", "ButtonMapBack", "ButtonOptions", "OptionMusicButton", "OptionLanguageButton", "ButtonOptionsBack", "ButtonHelp");
+			play.Run("quit");
+		}
+		using (Play play = new Play(prefs))
+		{
+			string title = play.ToTitle() + play.Run("look");
+			Assert.Contains("MainTitle: ¡Atrapa las bolsas!", title);
+			Assert.Contains("sound: Music_GameTheme volume 0.00", title);
+			Assert.True(User.instance.penguinColored);
+			Assert.Equal("green", User.instance.penguinColorId);
+			Assert.Contains("panels: ScreenMap", play.Click("ButtonPlay"));
+			play.Run("key R", "wait 1");
+			Assert.Equal("en", User.instance.language);
+			Assert.True(User.instance.newUser);
+			Assert.Contains("penguinColored\t0", File.ReadAllText(prefs));
+		}
+	}
+
+	[Fact]
+	public void KeysOneAndTwoSwitchLanguage()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			Assert.Contains("ButtonPlayLabel: Jugar", play.Run("key Alpha2", "look"));
+			Assert.Contains("ButtonPlayLabel: Play", play.Run("key Alpha1", "look"));
+		}
+	}
+
+	[Fact]
+	public void ExitQuitsOneSecondLaterWithTheSessionTime()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			play.Run("click ButtonExit", "wait 0.5");
+			Assert.True(Engine.running);
+			play.Run("wait 1");
+			Assert.False(Engine.running);
+			Assert.Contains("[analytics] timing player_id=, location=session, elapsed_time=", play.Output);
+		}
+	}
+
+	[Fact]
+	public void EveryPressPlaysItsGroupSound()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			Assert.Contains("sound: btn_generic volume 0.75", play.Run("click ButtonInfo", "wait 0.4", "look"));
+			Assert.Contains("sound: btn_close volume 0.75", play.Run("wait 1", "click ButtonAboutBack", "wait 0.4", "look"));
+			Assert.Contains("sound: btn_play volume 0.75", play.Run("wait 1", "click ButtonPlay", "wait 0.4", "look"));
+			Assert.Contains("sound: penguin_color volume 0.75", play.Run("wait 1", "click Color_pink", "wait 0.4", "look"));
+			Assert.Contains("sound: btn_toggle volume 0.75", play.Run("wait 1", "click ButtonEditBack", "wait 1", "click ButtonMapBack", "wait 1", "click ButtonOptions", "wait 1", "click OptionLanguageButton", "wait 0.4", "look"));
+		}
+	}
+}
