@@ -8,9 +8,8 @@ public class FlowTests
 	[Fact]
 	public void AboutOpensAndGoesBackByButtonOrEscape()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			Assert.Contains("AboutText: A small arcade game.", play.Click("ButtonInfo"));
 			Assert.Contains("panels: ScreenMain\n", play.Click("ButtonAboutBack"));
 			play.Click("ButtonInfo");
@@ -21,9 +20,8 @@ public class FlowTests
 	[Fact]
 	public void HelpFromTitleReturnsToTitle()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			Assert.Contains("PopupHelp", play.Click("ButtonHelp"));
 			Assert.Contains("panels: ScreenMain\n", play.Click("ButtonHelpBack"));
 			Assert.Contains("[analytics] navigation_action player_id=, button_pressed=Help, from_location=TitleScreen", play.Output);
@@ -34,9 +32,8 @@ public class FlowTests
 	[Fact]
 	public void OptionsSwitchVolumesAndLanguageAndSaveOnClose()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			play.Click("ButtonOptions", "OptionMusicButton", "OptionSoundButton");
 			string look = play.Click("OptionLanguageButton");
 			Assert.Contains("sound: Music_GameTheme volume 0.00", look);
@@ -60,9 +57,8 @@ public class FlowTests
 	[Fact]
 	public void EditTintsThePenguinAndGoesToMapForANewPlayerOrBackToTitle()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			string look = play.Click("ButtonPlay", "Color_red");
 			Assert.Contains("EditStarAmountLabel: 0", look);
 			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), User.instance.penguinColor);
@@ -80,9 +76,8 @@ public class FlowTests
 	[Fact]
 	public void MapStartsUnlockedLevelsOnlyAndGoesBack()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			string map = play.Click("ButtonPlay", "ButtonEditBack");
 			Assert.Contains("image IconLevel1: levelOpen", map);
 			Assert.DoesNotContain("image IconLevel1Lock", map);
@@ -127,9 +122,8 @@ public class FlowTests
 	[Fact]
 	public void KeysOneAndTwoSwitchLanguage()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			Assert.Contains("ButtonPlayLabel: Jugar", play.Run("key Alpha2", "look"));
 			Assert.Contains("ButtonPlayLabel: Play", play.Run("key Alpha1", "look"));
 		}
@@ -138,9 +132,8 @@ public class FlowTests
 	[Fact]
 	public void ExitQuitsOneSecondLaterWithTheSessionTime()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			play.Run("click ButtonExit", "wait 0.5");
 			Assert.True(Engine.running);
 			play.Run("wait 1");
@@ -152,9 +145,8 @@ public class FlowTests
 	[Fact]
 	public void EveryPressPlaysItsGroupSound()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			Assert.Contains("sound: btn_generic volume 0.75", play.Run("click ButtonInfo", "wait 0.4", "look"));
 			Assert.Contains("sound: btn_close volume 0.75", play.Run("wait 1", "click ButtonAboutBack", "wait 0.4", "look"));
 			Assert.Contains("sound: btn_play volume 0.75", play.Run("wait 1", "click ButtonPlay", "wait 0.4", "look"));

@@ -5,21 +5,11 @@ using Xunit;
 /// <summary>Playing a level and what follows it: jobs 3 (in play), 7 to 12.</summary>
 public class GameplayTests
 {
-	/// <summary>A new player's way from the title to level 1 being played.</summary>
-	static Play StartLevel1(string prefs = null)
-	{
-		Play play = new Play(prefs);
-		play.ToTitle();
-		play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1", "ButtonHelpBack");
-		return play;
-	}
-
 	[Fact]
 	public void FirstLevelOfANewPlayerOpensHelpThenPlays()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Title())
 		{
-			play.ToTitle();
 			string look = play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1");
 			Assert.Contains("PopupHelp", look);
 			Assert.True(Gameplay.instance.onPause);
@@ -33,7 +23,7 @@ public class GameplayTests
 	public void CatchingAndUnloadingScores()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 30f, 2, () => Gameplay.instance.penguin.GetBagCount() == 2);
 			Assert.Contains("sprite PenguinBody: Bag2", play.Run("look"));
@@ -54,7 +44,7 @@ public class GameplayTests
 	public void AHazardCostsALifeAndThePenguinComesBackAfterTheCountdown()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 60f, 5, () => Gameplay.instance.penguin.died, true);
 			string look = play.Run("wait 0.2", "look");
@@ -72,7 +62,7 @@ public class GameplayTests
 	public void WinningUnlocksTheNextLevelAndFillsStars()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 120f, 5, () => User.instance.currentLevelWon);
 			Assert.Contains("[analytics] game_action player_id=, context=ResultScreen, action=LevelUnlocked", play.Output);
@@ -91,7 +81,7 @@ public class GameplayTests
 	public void LosingTheLastLifeShowsLostWithoutStars()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 200f, 5, () => Object.FindObjectsOfType<PenguinLife>().Length == 0, true);
 			string look = play.Run("wait 6", "look");
@@ -106,7 +96,7 @@ public class GameplayTests
 	public void ResultButtonsLeadToMapTitleOrTheSameLevel()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 200f, 5, () => Object.FindObjectsOfType<PenguinLife>().Length == 0, true);
 			play.Run("wait 6");
@@ -127,7 +117,7 @@ public class GameplayTests
 	public void PauseFreezesTheGameAndQuitCancelsTheLevel()
 	{
 		Random.seed = 3;
-		using (Play play = StartLevel1())
+		using (Play play = Play.Level1())
 		{
 			play.Run("wait 1.5", "click ButtonGameplayPause", "wait 1");
 			ThrowObject falling = Object.FindObjectOfType<ThrowObject>();

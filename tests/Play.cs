@@ -46,6 +46,22 @@ public sealed class Play : IDisposable
 		return Run("wait 3.5");
 	}
 
+	/// <summary>A new player at the title screen.</summary>
+	public static Play Title()
+	{
+		Play play = new Play();
+		play.ToTitle();
+		return play;
+	}
+
+	/// <summary>A new player's way from the start to level 1 being played.</summary>
+	public static Play Level1()
+	{
+		Play play = Title();
+		play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1", "ButtonHelpBack");
+		return play;
+	}
+
 	public string Output
 	{
 		get { return output.ToString(); }

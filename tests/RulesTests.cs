@@ -18,13 +18,6 @@ public class RulesTests
 		return (T)target.GetType().GetField(field, Hidden).GetValue(target);
 	}
 
-	static Play Title()
-	{
-		Play play = new Play();
-		play.ToTitle();
-		return play;
-	}
-
 	[Fact]
 	public void UserStarsCountTheThresholdsReached()
 	{
@@ -48,7 +41,7 @@ public class RulesTests
 	[Fact]
 	public void UserScoreWinsAtTheFirstThresholdAndKeepsTheBest()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			User user = User.instance;
 			Call(user, "SetScore", 100);
@@ -65,7 +58,7 @@ public class RulesTests
 	[Fact]
 	public void UserLevelsUnlockOnceAndReportProgress()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			User user = User.instance;
 			Assert.False(user.UnlockLevel(-1));
@@ -99,7 +92,7 @@ public class RulesTests
 	[Fact]
 	public void UserSixthLevelScoresWrapToTheFirstLevel()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			Assert.Equal(new List<int> { 100, 250, 400 }, User.instance.levels[0].scores);
 			Assert.Equal(new List<int> { 300, 850, 1400 }, User.instance.levels[4].scores);
@@ -111,7 +104,7 @@ public class RulesTests
 	[Fact]
 	public void ScoreMultiplierGrowsToItsCapAndResets()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			Score score = Gameplay.instance.score;
 			for (int i = 0; i < 7; i++)
@@ -129,10 +122,8 @@ public class RulesTests
 	public void BagsOnTheGroundAndDeathResetTheMultiplier()
 	{
 		Random.seed = 3;
-		using (Play play = new Play())
+		using (Play play = Play.Level1())
 		{
-			play.ToTitle();
-			play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1", "ButtonHelpBack");
 			Gameplay.instance.score.AddPoints();
 			Assert.Equal(2, Field<int>(Gameplay.instance.score, "multiplier"));
 			play.Run("wait 6");
@@ -146,10 +137,8 @@ public class RulesTests
 	[Fact]
 	public void PenguinStaysInItsLimitsAndUnloadsOnlyInTheAreaWithBags()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Level1())
 		{
-			play.ToTitle();
-			play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1", "ButtonHelpBack");
 			Penguin penguin = Gameplay.instance.penguin;
 			play.Run("press 1020 200", "drag 1020 200");
 			Assert.Equal(4f, penguin.transform.position.x);
@@ -168,10 +157,8 @@ public class RulesTests
 	[Fact]
 	public void PenguinOverloadsAtTheSixthBag()
 	{
-		using (Play play = new Play())
+		using (Play play = Play.Level1())
 		{
-			play.ToTitle();
-			play.Click("ButtonPlay", "ButtonEditBack", "IconLevel1", "ButtonHelpBack");
 			Penguin penguin = Gameplay.instance.penguin;
 			for (int i = 0; i < 4; i++)
 				penguin.OnImpact(ThrowObject.Kind.BeanBag);
@@ -191,7 +178,7 @@ public class RulesTests
 	[Fact]
 	public void ThrowerFollowsPercentsButNeverRepeatsAHazard()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			Thrower thrower = Gameplay.instance.thrower;
 			thrower.SetPercent(0, 0);
@@ -210,7 +197,7 @@ public class RulesTests
 	[Fact]
 	public void BeanBagStackColumnsAndCompletion()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			BeanBagStack stack = Gameplay.instance.beanBagStack;
 			stack.SetMaxBags(30);
@@ -232,7 +219,7 @@ public class RulesTests
 	[Fact]
 	public void ContextFindsStatesAndIgnoresUnknownOnes()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			FlowContext flow = FrameworkController.instance.flowContext;
 			Assert.Equal(FlowContext.stateMap, flow.GetStateIndex("StateMap"));
@@ -250,7 +237,7 @@ public class RulesTests
 	[Fact]
 	public void ScreenManagerReopensNothingAndReplacesPopups()
 	{
-		using (Play play = Title())
+		using (Play play = Play.Title())
 		{
 			ScreenManager screens = TransformUtil.GetComponent<ScreenManager>("ScreenManager");
 			bool reopened = false;
@@ -273,7 +260,7 @@ public class RulesTests
 	[Fact]
 	public void SoundsAreReusedGroupedPausedAndLookedUp()
 	{
-		using (Play play = Title())
+		using (Play play = Play.Title())
 		{
 			SoundManager sounds = SoundManager.instance;
 			AudioSource first = sounds.PlaySound("framework", "star");
@@ -300,7 +287,7 @@ public class RulesTests
 	[Fact]
 	public void SwitchesCycleAndLanguagesFallBackToTheId()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			SwitchElement language = TransformUtil.GetComponent<SwitchElement>("OptionLanguageButton");
 			Assert.Equal("es", language.GetNextId("en"));
@@ -319,7 +306,7 @@ public class RulesTests
 	[Fact]
 	public void ShippedBalanceParsesIntoFiveLevels()
 	{
-		using (Title())
+		using (Play.Title())
 		{
 			ConfigManager config = ConfigManager.instance;
 			Assert.Equal(5, config.balances.Count);
@@ -333,7 +320,7 @@ public class RulesTests
 	[Fact]
 	public void ResultStarsFillUpToTheScore()
 	{
-		using (Play play = Title())
+		using (Play play = Play.Title())
 		{
 			ResultStarsController stars = TransformUtil.GetComponent<ResultStarsController>("ResultStarsContainer");
 			stars.transform.parent.gameObject.SetActive(true);
@@ -351,7 +338,7 @@ public class RulesTests
 	[Fact]
 	public void ButtonsActOneAtATimeWithTheirSound()
 	{
-		using (Play play = Title())
+		using (Play play = Play.Title())
 		{
 			play.Run("click ButtonInfo", "click ButtonHelp", "wait 1");
 			Assert.Equal(FlowContext.stateAbout, FrameworkController.instance.flowContext.GetStateIndex());
@@ -364,7 +351,7 @@ public class RulesTests
 	[Fact]
 	public void TimeEventsTickThenFireOnceAndMarkersMeasure()
 	{
-		using (Play play = Title())
+		using (Play play = Play.Title())
 		{
 			List<float> ticks = new List<float>();
 			int fired = 0;

@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
 	public Material material;
-	public Transform anchor;
 
 	public float alpha
 	{
@@ -29,11 +28,12 @@ public class UIWidget : MonoBehaviour
 		}
 	}
 
+	/// <summary>The stand-in lays nothing out.</summary>
 	public void SetAnchor(Transform target)
 	{
-		anchor = target;
 	}
 
+	/// <summary>The stand-in draws nothing.</summary>
 	public void SetDirty()
 	{
 	}
