@@ -28,6 +28,6 @@ public class EventDelegate
 
 	public void Execute()
 	{
-		Engine.Call(target, Engine.Method(target.GetType(), methodName), null);
+		Engine.Send(target, methodName);
 	}
 }

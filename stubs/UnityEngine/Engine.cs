@@ -91,7 +91,7 @@ namespace UnityEngine
 		internal static void Quit()
 		{
 			foreach (Behaviour behaviour in Find<Behaviour>(false))
-				Call(behaviour, Method(behaviour.GetType(), "OnApplicationQuit"), null);
+				Send(behaviour, "OnApplicationQuit");
 			running = false;
 		}
 
@@ -109,7 +109,7 @@ namespace UnityEngine
 				if (!Runs(behaviour))
 					continue;
 				StartOnce(behaviour);
-				Call(behaviour, Method(behaviour.GetType(), "Update"), null);
+				Send(behaviour, "Update");
 			}
 			foreach (Animator animator in Find<Animator>(false))
 			{
@@ -119,7 +119,7 @@ namespace UnityEngine
 			foreach (Behaviour behaviour in behaviours)
 			{
 				if (Runs(behaviour))
-					Call(behaviour, Method(behaviour.GetType(), "LateUpdate"), null);
+					Send(behaviour, "LateUpdate");
 			}
 
 			foreach (Invocation invocation in invokes.ToArray())
@@ -128,7 +128,7 @@ namespace UnityEngine
 					continue;
 				invokes.Remove(invocation);
 				if (invocation.target)
-					Call(invocation.target, Method(invocation.target.GetType(), invocation.method), null);
+					Send(invocation.target, invocation.method);
 			}
 			foreach (Routine routine in routines.ToArray())
 				Step(routine);
@@ -154,7 +154,7 @@ namespace UnityEngine
 			if (behaviour.started || !Runs(behaviour))
 				return;
 			behaviour.started = true;
-			Call(behaviour, Method(behaviour.GetType(), "Start"), null);
+			Send(behaviour, "Start");
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay)
@@ -226,7 +226,7 @@ namespace UnityEngine
 			if (building || component.awoken || component.destroyed || !InScene(component.gameObject) || !component.gameObject.activeInHierarchy)
 				return;
 			component.awoken = true;
-			Call(component, Method(component.GetType(), "Awake"), null);
+			Send(component, "Awake");
 		}
 
 		/// <summary>A method of the component's class or its bases, public or not, with at most one parameter.</summary>
@@ -246,6 +246,12 @@ namespace UnityEngine
 			}
 			methods[key] = found;
 			return found;
+		}
+
+		/// <summary>Calls the named method of the target, when it has one, with no argument.</summary>
+		internal static void Send(object target, string name)
+		{
+			Call(target, Method(target.GetType(), name), null);
 		}
 
 		internal static void Call(object target, MethodInfo method, object value)
