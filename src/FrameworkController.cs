@@ -12,8 +12,9 @@ public class FrameworkController : MonoBehaviour {
 	}
 	public void StartFlow() {
 		flowContext = TransformUtil.GetComponent<FlowContext>("FlowContext");
-		flowContext.SetState(FlowContext.stateMain);
 		User.instance.LoadData();
+		Metrics.PlayerStart(User.instance.GetLastLevelUnlocked(), User.instance.GetStarsPerLevel());
+		flowContext.SetState(FlowContext.stateMain);
 	}
 
 	private void Update() {

@@ -513,6 +513,7 @@ public class User : MonoBehaviour
 
         newUser = Saver.GetBool("newUser", true);
 
+        Metrics.playerId = Saver.GetString("playerId", GetNewPlayerId());
         Debug.Log("playerId: " + Metrics.playerId);
 
         for (int i = 0; i < levels.Length; i++)
@@ -556,6 +557,7 @@ public class User : MonoBehaviour
 
         Saver.SetBool("congratulationDone", allLevelsCongratsDone);
         Saver.SetBool("newUser", newUser);
+        Saver.SetString("playerId", Metrics.playerId);
 
         for (int i = 0; i < levels.Length; i++)
         {

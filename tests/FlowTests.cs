@@ -24,8 +24,8 @@ public class FlowTests
 		{
 			Assert.Contains("PopupHelp", play.Click("ButtonHelp"));
 			Assert.Contains("panels: ScreenMain\n", play.Click("ButtonHelpBack"));
-			Assert.Contains("[analytics] navigation_action player_id=, button_pressed=Help, from_location=TitleScreen", play.Output);
-			Assert.Contains("[analytics] page_view player_id=, location=NUFHelpScreen", play.Output);
+			Assert.Contains("[analytics] navigation_action player_id=" + Metrics.playerId + ", button_pressed=Help, from_location=TitleScreen", play.Output);
+			Assert.Contains("[analytics] page_view player_id=" + Metrics.playerId + ", location=NUFHelpScreen", play.Output);
 		}
 	}
 
@@ -40,7 +40,7 @@ public class FlowTests
 			Assert.Contains("image OptionMusicButton: OptionMusicButtonOff", look);
 			Assert.Contains("MainTitle: ¡Atrapa las bolsas!", look);
 			Assert.Contains("image Logo: logo_es", look);
-			Assert.Contains("[analytics] game_action player_id=, context=OptionsScreen, action=LanguangeChanged, type=africa, message=Language=en", play.Output);
+			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=OptionsScreen, action=LanguangeChanged, type=africa, message=Language=en", play.Output);
 			Assert.DoesNotContain("language\tes", File.ReadAllText(play.prefs));
 			play.Click("ButtonOptionsBack");
 			Assert.Contains("language\tes", File.ReadAllText(play.prefs));
@@ -64,7 +64,7 @@ public class FlowTests
 			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), User.instance.penguinColor);
 			Assert.Contains("panels: ScreenMap", play.Click("ButtonEditBack"));
 			Assert.Contains("penguinColor\tred", File.ReadAllText(play.prefs));
-			Assert.Contains("[analytics] game_action player_id=, context=EditScreen, action=ChangeColor, type=africa, message=RGBA(0.800, 0.100, 0.100, 1.000)&type=africa, player_count=0, level=1", play.Output);
+			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=EditScreen, action=ChangeColor, type=africa, message=RGBA(0.800, 0.100, 0.100, 1.000)&type=africa, player_count=0, level=1", play.Output);
 			play.Click("ButtonMapBack", "ButtonCreate");
 			Assert.Contains("panels: ScreenMain", play.Click("ButtonEditBack"));
 			play.Click("ButtonPlay", "IconLevel1", "ButtonHelpBack");
@@ -96,17 +96,21 @@ public class FlowTests
 	[Fact]
 	public void ProgressSurvivesARestartAndRResetsIt()
 	{
-		string prefs;
+		string prefs, id;
 		using (Play play = new Play())
 		{
 			prefs = play.prefs;
 			play.ToTitle();
-			play.Click("ButtonPlay", "Color_green", "ButtonEditBack", "ButtonMapBack", "ButtonOptions", "OptionMusicButton", "OptionLanguageButton", "ButtonOptionsBack", "ButtonHelp");
+			id = Metrics.playerId;
+			Assert.NotEqual("", id);
+			play.Click("ButtonPlay", "Color_green", "ButtonEditBack", "IconLevel1", "ButtonHelpBack", "ButtonGameplayPause", "ButtonPauseQuit", "ButtonOptions", "OptionMusicButton", "OptionLanguageButton", "ButtonOptionsBack", "ButtonHelp");
 			play.Run("quit");
 		}
 		using (Play play = new Play(prefs))
 		{
 			string title = play.ToTitle() + play.Run("look");
+			Assert.Contains("[analytics] player_info player_id=" + id + ", player_name=, user_id=, user_id_domain=, level=1, soft_currency=, hard_currency=, score=Stars[]=[0,0,0,0,0]", title);
+			Assert.Contains("[analytics] page_view player_id=" + id + ", location=TitleScreen", title);
 			Assert.Contains("MainTitle: ¡Atrapa las bolsas!", title);
 			Assert.Contains("sound: Music_GameTheme volume 0.00", title);
 			Assert.True(User.instance.penguinColored);
@@ -138,7 +142,7 @@ public class FlowTests
 			Assert.True(Engine.running);
 			play.Run("wait 1");
 			Assert.False(Engine.running);
-			Assert.Contains("[analytics] timing player_id=, location=session, elapsed_time=", play.Output);
+			Assert.Contains("[analytics] timing player_id=" + Metrics.playerId + ", location=session, elapsed_time=", play.Output);
 		}
 	}
 

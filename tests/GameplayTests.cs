@@ -65,7 +65,7 @@ public class GameplayTests
 		using (Play play = Play.Level1())
 		{
 			Player.Steer(play, 120f, 5, () => User.instance.currentLevelWon);
-			Assert.Contains("[analytics] game_action player_id=, context=ResultScreen, action=LevelUnlocked", play.Output);
+			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=ResultScreen, action=LevelUnlocked", play.Output);
 			Assert.Equal(0f, TransformUtil.GetComponent<UIPanel>("ResultButtonPanel").alpha);
 			string look = play.Run("wait 4", "look");
 			Assert.Contains("image resultWon(Clone): resultWon", look);
@@ -158,7 +158,7 @@ public class GameplayTests
 			string look = play.Run("wait 4", "look");
 			Assert.DoesNotContain("ResultButtonCancel", look);
 			Assert.Contains("panels: ScreenCongratulation", play.Click("ButtonOk"));
-			Assert.Contains("[analytics] game_action player_id=, context=CongratulationsScreen, action=GameFinished", play.Output);
+			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=CongratulationsScreen, action=GameFinished", play.Output);
 			Assert.Contains("panels: ScreenMain", play.Click("ButtonDone"));
 		}
 	}

@@ -19,6 +19,8 @@ public sealed class Play : IDisposable
 	{
 		this.prefs = prefs ?? Path.GetTempFileName();
 		PlayerPrefs.path = this.prefs;
+		// A new run of the program starts without a player id, until the saved data is loaded.
+		Metrics.playerId = "";
 		Console.SetOut(output);
 		Program.Start();
 	}

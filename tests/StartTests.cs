@@ -15,7 +15,7 @@ public class StartTests
 			Assert.Contains("sound: Music_GameTheme volume 1.00", title);
 			Assert.Contains("[analytics] page_view player_id=, location=IntroScreen", play.Output);
 			Assert.Contains("[analytics] page_view player_id=, location=LoadingScreen", play.Output);
-			Assert.Contains("[analytics] page_view player_id=, location=NUFTitleScreen", play.Output);
+			Assert.Contains("[analytics] page_view player_id=" + Metrics.playerId + ", location=NUFTitleScreen", play.Output);
 			Assert.Contains("[analytics] step_timing player_id=, context=IntroScreen", play.Output);
 			Assert.Contains("[analytics] step_timing player_id=, context=LoadingScreen", play.Output);
 		}
