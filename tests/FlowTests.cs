@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -61,15 +62,16 @@ public class FlowTests
 		{
 			string look = play.Click("ButtonPlay", "Color_red");
 			Assert.Contains("EditStarAmountLabel: 0", look);
-			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), User.instance.penguinColor);
+			Assert.Contains("image EditPenguin: penguin tinted RGBA(0.800, 0.100, 0.100, 1.000)", look);
+			Assert.Contains("image Color_green: swatch tinted RGBA(0.100, 0.600, 0.200, 1.000)", look);
 			Assert.Contains("panels: ScreenMap", play.Click("ButtonEditBack"));
 			Assert.Contains("penguinColor\tred", File.ReadAllText(play.prefs));
 			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=EditScreen, action=ChangeColor, type=africa, message=RGBA(0.800, 0.100, 0.100, 1.000)&type=africa, player_count=0, level=1", play.Output);
 			play.Click("ButtonMapBack", "ButtonCreate");
 			Assert.Contains("panels: ScreenMain", play.Click("ButtonEditBack"));
-			play.Click("ButtonPlay", "IconLevel1", "ButtonHelpBack");
-			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Gameplay.instance.penguin.rendererSpriteTint.color);
-			Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Object.FindObjectOfType<PenguinLife>().tint.color);
+			look = play.Click("ButtonPlay", "IconLevel1", "ButtonHelpBack");
+			Assert.Matches("sprite PenguinTint: Bag0Tint at .* tinted RGBA\\(0.800, 0.100, 0.100, 1.000\\)", look);
+			Assert.Equal(3, Regex.Matches(look, "sprite Life.* tinted RGBA\\(0.800, 0.100, 0.100, 1.000\\)").Count);
 		}
 	}
 

@@ -36,6 +36,7 @@ public class GameplayTests
 			Assert.Contains("Multiplier3: x3", unload);
 			Assert.DoesNotContain("Multiplier1: x1", unload);
 			Assert.DoesNotContain("sprite ArrowMarker", unload);
+			Assert.DoesNotContain("particles: Tears", unload);
 			Assert.Equal(-5.5f, Gameplay.instance.penguin.transform.position.x);
 		}
 	}

@@ -153,7 +153,7 @@ public static class GameScene {
 		for (int i = 0; i < colorIds.Length; i++) {
 			ButtonController swatch = SceneParts.Button("Color_" + colorIds[i], edit, "StateEdit", "OnColor", "color", null);
 			swatch.id = colorIds[i];
-			swatch.gameObject.AddComponent<UI2DSprite>();
+			swatch.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite("swatch");
 			swatch.gameObject.AddComponent<ColorAsigner>().id = colorIds[i];
 		}
 		SceneParts.Button("ButtonEditBack", edit, "StateEdit", "OnButtonBack", "close", "back");
@@ -259,6 +259,7 @@ public static class GameScene {
 			penguin.spriteParts[i] = new Penguin.SpritePart();
 			penguin.spriteParts[i].id = parts[i];
 			penguin.spriteParts[i].color = new Sprite(parts[i]);
+			penguin.spriteParts[i].tint = new Sprite(parts[i] + "Tint");
 		}
 		gameplay.penguin = penguin;
 		

@@ -36,6 +36,12 @@ namespace UnityEngine
 			properties[propertyName] = color;
 		}
 
+		public Color GetColor(string propertyName)
+		{
+			object color;
+			return properties.TryGetValue(propertyName, out color) ? (Color)color : default(Color);
+		}
+
 		public void SetTexture(string propertyName, Texture texture)
 		{
 			properties[propertyName] = texture;
