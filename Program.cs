@@ -25,49 +25,58 @@ public static class Program
 		Engine.Start("Loader");
 	}
 
-	/// <summary>One player command; each runs at least one frame.</summary>
+	/// <summary>One player command; each runs at least one frame, except a line that cannot be read.</summary>
 	public static void Execute(string line)
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
-		switch (words[0])
+		float before = Time.time;
+		try
 		{
-			case "wait":
-				int frames = Math.Max(1, (int)Math.Round(Number(words[1]) / Engine.FrameTime));
-				for (int i = 0; i < frames && Engine.running; i++)
+			switch (words[0])
+			{
+				case "wait":
+					int frames = Math.Max(1, (int)Math.Round(Number(words[1]) / Engine.FrameTime));
+					for (int i = 0; i < frames && Engine.running; i++)
+						Engine.Frame();
+					break;
+				case "click":
+					Click(line.Trim().Substring(6).Trim());
+					break;
+				case "press":
+					Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]));
+					Input.mouseDown = true;
 					Engine.Frame();
-				break;
-			case "click":
-				Click(line.Trim().Substring(6).Trim());
-				break;
-			case "press":
-				Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]));
-				Input.mouseDown = true;
-				Engine.Frame();
-				break;
-			case "drag":
-				Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]));
-				Engine.Frame();
-				break;
-			case "release":
-				Input.mouseUp = true;
-				Engine.Frame();
-				break;
-			case "key":
-				Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
-				Engine.Frame();
-				break;
-			case "look":
-				Engine.Frame();
-				Console.Write(TextRenderer.Look());
-				break;
-			case "quit":
-				Application.Quit();
-				break;
-			default:
-				Console.WriteLine("unknown command: " + words[0]);
-				break;
+					break;
+				case "drag":
+					Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]));
+					Engine.Frame();
+					break;
+				case "release":
+					Input.mouseUp = true;
+					Engine.Frame();
+					break;
+				case "key":
+					Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+					Engine.Frame();
+					break;
+				case "look":
+					Engine.Frame();
+					Console.Write(TextRenderer.Look());
+					break;
+				case "quit":
+					Application.Quit();
+					break;
+				default:
+					Console.WriteLine("unknown command: " + words[0]);
+					break;
+			}
+		}
+		// A missing, unreadable or unknown argument: answered before any frame runs; the game's own faults still end it.
+		catch (Exception e) when (Time.time == before && (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException))
+		{
+			Console.WriteLine("cannot read: " + line.Trim());
 		}
 	}
 

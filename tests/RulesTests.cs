@@ -247,6 +247,11 @@ public class RulesTests
 			screens.OpenPopup("PopupAbout");
 			Assert.Contains("cannot click ButtonAboutBack", play.Run("wait 0.1", "click ButtonAboutBack"));
 			Assert.Contains("cannot click ButtonInfo", play.Run("wait 1", "click ButtonInfo"));
+			// A line that cannot be read is answered, runs no frame, and the game goes on.
+			float time = Time.time;
+			foreach (string mistyped in new[] { "click", "wait", "key", "drag", "press 10", "wait x", "key Nope" })
+				Assert.Equal("cannot read: " + mistyped + "\n", play.Run(mistyped));
+			Assert.Equal(time, Time.time);
 			play.Run("wait 1");
 			screens.OpenPopup("PopupHelp");
 			string look = play.Run("wait 1", "look");
