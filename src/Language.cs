@@ -32,7 +32,7 @@ public class Language : MonoBehaviour
 
         public string Get(string id)
         {
-            for (int i = 0; i < items.Count; i++)
+            for (int i = 0; items != null && i < items.Count; i++)
             {
                 if (items[i].id == id)
                     return items[i].text;

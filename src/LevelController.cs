@@ -26,17 +26,17 @@ public class LevelController : MonoBehaviour
             UpdateSoundId(false);
             lockIcon.alpha = 0f;
 
-            // An unlocked level with zero stars shows iconWon and no stars. One or more stars
-            // shows iconActive with the stars.
+            // An unlocked level with zero stars shows iconActive and no stars. One or more stars
+            // shows iconWon with the stars.
             if (level.stars == 0)
             {
-                icon.sprite2D = iconWon;
+                icon.sprite2D = iconActive;
                 starsController.Hide();
             }
             else
             {
                 starsController.Show();
-                icon.sprite2D = iconActive;
+                icon.sprite2D = iconWon;
             }
         }
     }

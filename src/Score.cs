@@ -44,7 +44,7 @@ public class Score : MonoBehaviour
 		//multiplicador
 		multiplier++;
 		
-		if(multiplier > 5)
+		if(multiplier > balanceConfig.MaxMultiplier)
 		{
 			multiplier = balanceConfig.MaxMultiplier;
 		}

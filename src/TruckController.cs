@@ -31,15 +31,17 @@ public class TruckController : MonoBehaviour {
 			if(nameHash == inId) {
 				state = State.In;
 				if(endCallback != null) {
-					endCallback();
+					Callback callback = endCallback;
 					endCallback = null;
+					callback();
 				}
 			}
 			if(nameHash == outId) {
 				state = State.Out;
 				if(endCallback != null) {
-					endCallback();
+					Callback callback = endCallback;
 					endCallback = null;
+					callback();
 				}
 			}
 		}

@@ -140,15 +140,15 @@ public class User : MonoBehaviour
     /// </summary>
     public int GetLastLevelUnlocked()
     {
-        // Returns the index of the first locked level. When no level is locked it returns 0, not
-        // the last index.
+        // Returns the number of the last unlocked level counted from 1, as analytics counts levels:
+        // the index of the first locked level, or the count of levels when none is locked.
         for (int i = 0; i < levels.Length; i++)
         {
             if (levels[i].locked)
                 return i;
         }
 
-        return 0;
+        return levels.Length;
     }
 
     /// <summary>
@@ -309,7 +309,7 @@ public class User : MonoBehaviour
 
     void Update()
     {
-            if (Input.GetKeyDown(KeyCode.R))
+            if (FrameworkController.instance.debugBuild && Input.GetKeyDown(KeyCode.R))
                 ResetData();
     }
 

@@ -81,7 +81,7 @@ public class FlowTests
 		using (Play play = Play.Title())
 		{
 			string map = play.Click("ButtonPlay", "ButtonEditBack");
-			Assert.Contains("image IconLevel1: levelOpen", map);
+			Assert.Contains("image IconLevel1: levelActive", map);
 			Assert.DoesNotContain("image IconLevel1Lock", map);
 			Assert.Contains("image IconLevel2Lock: lock", map);
 			Assert.Contains("sound: btn_close", play.Run("click IconLevel2", "wait 0.4", "look"));
@@ -118,6 +118,10 @@ public class FlowTests
 			Assert.True(User.instance.penguinColored);
 			Assert.Equal("green", User.instance.penguinColorId);
 			Assert.Contains("panels: ScreenMap", play.Click("ButtonPlay"));
+			FrameworkController.instance.debugBuild = false;
+			play.Run("key R", "wait 1");
+			Assert.Equal("es", User.instance.language);
+			FrameworkController.instance.debugBuild = true;
 			play.Run("key R", "wait 1");
 			Assert.Equal("en", User.instance.language);
 			Assert.True(User.instance.newUser);

@@ -74,7 +74,9 @@ public class GameplayTests
 			Assert.Contains("buttons: ButtonOk, ResultButtonCancel, ButtonReplay", look);
 			Assert.Equal(1f, TransformUtil.GetComponent<UIPanel>("ResultButtonPanel").alpha);
 			Assert.Contains("level1Locked\t0", File.ReadAllText(play.prefs));
-			Assert.DoesNotContain("image IconLevel2Lock", play.Click("ButtonOk"));
+			string map = play.Run("click ButtonOk", "wait 3", "look");
+			Assert.DoesNotContain("image IconLevel2Lock", map);
+			Assert.Contains("image IconLevel1: levelWon", map);
 		}
 	}
 

@@ -74,7 +74,7 @@ public class RulesTests
 				user.UnlockLevel(i);
 				user.levels[i].stars = 3;
 			}
-			Assert.Equal(0, user.GetLastLevelUnlocked());
+			Assert.Equal(5, user.GetLastLevelUnlocked());
 			Assert.True(user.HasWonAllLevels());
 			Assert.True(user.AchievedAllStars());
 			user.levels[4].stars = 1;
@@ -115,6 +115,11 @@ public class RulesTests
 			score.AddPoints();
 			Assert.Equal(260, score.GetPoints());
 			Assert.Equal("260", TransformUtil.GetComponent<UILabel>("ScoreValue").text);
+			ConfigManager.instance.GetBalanceByLevel(Gameplay.instance.currentLevel).MaxMultiplier = 3;
+			score.ResetPoints();
+			for (int i = 0; i < 4; i++)
+				score.AddPoints();
+			Assert.Equal(10 * (1 + 2 + 3 + 3), score.GetPoints());
 		}
 	}
 

@@ -130,7 +130,7 @@ public static class GameScene {
 			level.lockIcon = SceneParts.Image(button.name + "Lock", button.transform, "lock");
 			level.iconLocked = new Sprite("levelLocked");
 			level.iconActive = new Sprite("levelActive");
-			level.iconWon = new Sprite("levelOpen");
+			level.iconWon = new Sprite("levelWon");
 			level.starsController = SceneParts.Add("Stars", button.transform).AddComponent<MapStarsController>();
 			level.starsController.stars = new UI2DSprite[3];
 			level.starsController.empty = new Sprite[3];
