@@ -40,6 +40,6 @@ public class FlowStateHelp : FlowState {
 		}
 	}
 	public override void OnEscapeBack() {
-		screenManager.ClosePopup(HelpClosed, true);
+		screenManager.ClosePopup(HelpClosed, idBackTo != "pause");
 	}
 }

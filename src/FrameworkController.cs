@@ -18,10 +18,10 @@ public class FrameworkController : MonoBehaviour {
 	}
 
 	private void Update() {
-		if(Input.GetKeyDown(KeyCode.Alpha1)) {
+		if(debugBuild && Input.GetKeyDown(KeyCode.Alpha1)) {
 			User.instance.ChangeLanguage("en");
 		}
-		if(Input.GetKeyDown(KeyCode.Alpha2)) {
+		if(debugBuild && Input.GetKeyDown(KeyCode.Alpha2)) {
 			User.instance.ChangeLanguage("es");
 		}
 	}

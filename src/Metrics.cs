@@ -190,7 +190,7 @@ public static class Metrics {
 			Dictionary<string, object> analyticsParams = new Dictionary<string, object>();
 			analyticsParams.Add("player_id", playerId);
 			analyticsParams.Add("context", context);
-			analyticsParams.Add("action", "LanguangeChanged");
+			analyticsParams.Add("action", "LanguageChanged");
 			analyticsParams.Add("type", type);
 			analyticsParams.Add("message", "Language=" + language + "&type=" + type);
 			analyticsParams.Add("player_count", 0);

@@ -61,10 +61,10 @@ public class ResultStarsController : MonoBehaviour {
 				stars[starsNext].SetFilling(starFilling);
 			}
 			
-			// When the count changes, the previous star completes and the sound plays. A value of
+			// Each star passed since the previous frame completes and plays the sound. A value of
 			// -1 skips the first frame.
-			if (starsPrev != -1 && starsNext != starsPrev) {
-				stars[starsPrev].SetComplete(null);
+			for (int i = starsPrev; starsPrev != -1 && i < starsNext; i++) {
+				stars[i].SetComplete(null);
 				SoundManager.instance.PlaySound("framework", "star", false);
 			}
 			// The callback fires once, and the state goes back to Idle.

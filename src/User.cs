@@ -598,6 +598,7 @@ public class User : MonoBehaviour
         {
             levels[i].score = 0;
             levels[i].locked = true;
+            levels[i].highScore = true;
         }
         
         SaveData();

@@ -41,7 +41,7 @@ public class FlowTests
 			Assert.Contains("image OptionMusicButton: OptionMusicButtonOff", look);
 			Assert.Contains("MainTitle: ¡Atrapa las bolsas!", look);
 			Assert.Contains("image Logo: logo_es", look);
-			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=OptionsScreen, action=LanguangeChanged, type=africa, message=Language=en", play.Output);
+			Assert.Contains("[analytics] game_action player_id=" + Metrics.playerId + ", context=OptionsScreen, action=LanguageChanged, type=africa, message=Language=en", play.Output);
 			Assert.DoesNotContain("language\tes", File.ReadAllText(play.prefs));
 			play.Click("ButtonOptionsBack");
 			Assert.Contains("language\tes", File.ReadAllText(play.prefs));
