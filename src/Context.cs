@@ -138,7 +138,7 @@ public class Context : MonoBehaviour
             return (T)states[i];
         }
         
-        return (T)null;
+        return null;
     }
 
     /// <summary>

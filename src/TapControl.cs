@@ -108,7 +108,7 @@ public class TapControl : MonoBehaviour
 					currMousePos	= cameraGame.ScreenToWorldPoint(Input.mousePosition);
 					prevMousePos 	= currMousePos;
 					saveTime 		= Time.time;
-					OnBegin((Vector2)currMousePos);
+					OnBegin(currMousePos);
 					touchPress 		= true;
 				}			
 			}
@@ -123,7 +123,7 @@ public class TapControl : MonoBehaviour
 				if(currMousePos.x != prevMousePos.x || currMousePos.y != prevMousePos.y)
 				{
 					deltaMousePos 	= currMousePos - prevMousePos;
-					OnMoved((Vector2)currMousePos, (Vector2)deltaMousePos);
+					OnMoved(currMousePos, deltaMousePos);
 				}
 
 				//---------------------------------------------
@@ -134,11 +134,11 @@ public class TapControl : MonoBehaviour
 					float elapsedTime = Time.time;
 					if((elapsedTime - saveTime) < 1.2f)
 					{
-						OnEnd(true, (Vector2)currMousePos);
+						OnEnd(true, currMousePos);
 					}
 					else
 					{
-						OnEnd(false, (Vector2)currMousePos);
+						OnEnd(false, currMousePos);
 					}
 					
 					touchPress 		= false;
@@ -170,7 +170,7 @@ public class TapControl : MonoBehaviour
 						timeCount 		= 0;
 						currMousePos 	= cameraGame.ScreenToWorldPoint(Input.touches[i].position);
 						prevMousePos 	= currMousePos;
-						OnBegin((Vector2)currMousePos);	
+						OnBegin(currMousePos);	
 					}
 				}
 				//---------------------------------------------
@@ -186,7 +186,7 @@ public class TapControl : MonoBehaviour
 							prevMousePos 	= currMousePos;
 							currMousePos 	= cameraGame.ScreenToWorldPoint(Input.touches[i].position);
 							deltaMousePos 	= currMousePos - prevMousePos;
-							OnMoved((Vector2)currMousePos, (Vector2)deltaMousePos);
+							OnMoved(currMousePos, deltaMousePos);
 						}
 					}
 					
@@ -198,7 +198,7 @@ public class TapControl : MonoBehaviour
 						if(Input.touches[i].fingerId == currFingerId)
 						{	
 							touchPress 		= false;
-							OnEnd((canTap && timeCount <= 1.2f)?true:false, (Vector2)cameraGame.ScreenToWorldPoint(Input.touches[i].position));
+							OnEnd(canTap && timeCount <= 1.2f, cameraGame.ScreenToWorldPoint(Input.touches[i].position));
 						}
 					}
 				}
