@@ -33,8 +33,7 @@ public class FlowContext : Context {
 	public override void Update() {
 		base.Update();
 		if(Input.GetKeyDown(KeyCode.Escape) && state != null) {
-			FlowState _state = (FlowState)state;
-			_state.OnEscapeBack();
+			((FlowState)state).OnEscapeBack();
 		}
 	}
 }

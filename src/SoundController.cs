@@ -119,8 +119,7 @@ public class SoundController : MonoBehaviour
     AudioSource CreateAudioFromSource(AudioSource source)
     {
         // The child source stays untouched as the template for further clones.
-        AudioSource audio = Instantiate(source) as AudioSource;
-        return audio;
+        return Instantiate(source) as AudioSource;
     }
 
     /// <summary>

@@ -131,8 +131,7 @@ public class TapControl : MonoBehaviour
 				//---------------------------------------------					
 				if(Input.GetMouseButtonUp(0))
 				{
-					float elapsedTime = Time.time;
-					if((elapsedTime - saveTime) < 1.2f)
+					if((Time.time - saveTime) < 1.2f)
 					{
 						OnEnd(true, currMousePos);
 					}

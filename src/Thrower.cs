@@ -122,8 +122,7 @@ public class Thrower : MonoBehaviour
 			tw.Throw(10.24f, Random.Range(-6.0f, 4.5f), fallSpeed);
 		}
 		
-		float index				= (Random.value * 3);
-		int id					= (int)  index + 1;
+		int id					= (int)(Random.value * 3) + 1;
 		
 		SoundManager.instance.PlaySound("game", "SFX_MG_2013_BeanCounters_BagThrowWhoosh0" + id, false);
 	}
