@@ -8,10 +8,10 @@ public class FlowStateMap : FlowState {
 
 	public override void Begin(params object[] parameters) {
 		Metrics.PageView_MapScreen(User.instance.newUser);
-		screenManager.Open("ScreenMap", MainOpened);
+		screenManager.Open("ScreenMap", MapOpened);
 	}
 
-	private void MainOpened() {
+	private void MapOpened() {
 		SoundManager.instance.PlaySoundOnce("music", "Music_GameTheme", true);
 	}
 	

@@ -111,15 +111,15 @@ public class Thrower : MonoBehaviour
 		
 		GameObject go	= (GameObject)Instantiate(throwObjects[objectIndex].gameObject);
 		
-		ThrowObject tw	= go.GetComponent<ThrowObject>();
+		ThrowObject throwObject	= go.GetComponent<ThrowObject>();
 		
 		if(objectIndex == 0)
 		{
-			tw.Throw(10.24f, Random.Range(-5.0f, 4.5f), fallSpeed);
+			throwObject.Throw(10.24f, Random.Range(-5.0f, 4.5f), fallSpeed);
 		}
 		else
 		{
-			tw.Throw(10.24f, Random.Range(-6.0f, 4.5f), fallSpeed);
+			throwObject.Throw(10.24f, Random.Range(-6.0f, 4.5f), fallSpeed);
 		}
 		
 		int id					= (int)(Random.value * 3) + 1;

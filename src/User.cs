@@ -616,17 +616,17 @@ public class User : MonoBehaviour
     /// <returns></returns>
     public static string GetNewPlayerId()
     {
-        System.DateTime date1 = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+        System.DateTime epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
 
-        System.TimeSpan ts = System.DateTime.UtcNow - date1;
+        System.TimeSpan ts = System.DateTime.UtcNow - epoch;
         // Whole milliseconds since the Unix epoch in UTC.
         double milliseconds = System.Math.Floor(ts.TotalMilliseconds);
 
         int randomInt = (int)System.Math.Floor(UnityEngine.Random.value * 100);
         // Values below 10 get a leading zero. For example, 1000 ms with 7 gives "100007".
-        string rstr = (randomInt < 10) ? "0" + randomInt.ToString() : randomInt.ToString();
+        string randomText = (randomInt < 10) ? "0" + randomInt.ToString() : randomInt.ToString();
 
-        return milliseconds.ToString() + rstr;
+        return milliseconds.ToString() + randomText;
     }
 #endregion
 }
