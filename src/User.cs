@@ -398,7 +398,7 @@ public class User : MonoBehaviour
     {
         // Calls 1 to 5 fill levels 0 to 4. The index wraps before the null check, so a sixth call
         // writes to level 0 again.
-        if (levelIndex >= 5)
+        if (levelIndex >= levels.Length)
             levelIndex = 0;
 
         if (scores == null)
